@@ -7,8 +7,8 @@ using System.Reflection;
 
 namespace UnityEngine {
 
-	public class Component
-	{
+	public class Component {
+
 		public GameObject gameObject;
 
 		public T GetComponent<T>() where T : Component
@@ -17,12 +17,11 @@ namespace UnityEngine {
 		}
 	}
 
-	public class MonoBehaviour : Component
-	{
+	public class MonoBehaviour : Component {
 	}
 
-	public class GameObject
-	{
+	public class GameObject {
+
 		internal static List<GameObject> s_scene = new List<GameObject>();
 
 		public string name;
@@ -76,30 +75,30 @@ namespace UnityEngine {
 		}
 	}
 
-	public class GUIText : Component
-	{
+	public class GUIText : Component {
+
 		public string text;
 	}
 
-	public class Sprite
-	{
+	public class Sprite {
+
 		public string name;
 	}
 
-	public class AudioClip
-	{
+	public class AudioClip {
+
 		public string name;
 	}
 
-	public class SpriteRenderer : Component
-	{
+	public class SpriteRenderer : Component {
+
 		public Sprite sprite;
 		public bool enabled = true;
 	}
 
 	// A device: nothing is heard; each clip asked for is written to the console.
-	public class AudioSource : Component
-	{
+	public class AudioSource : Component {
+
 		public AudioClip clip;
 		public bool mute;
 
@@ -118,8 +117,8 @@ namespace UnityEngine {
 		}
 	}
 
-	public static class PlayerPrefs
-	{
+	public static class PlayerPrefs {
+
 		private static Dictionary<string, int> s_ints = new Dictionary<string, int>();
 
 		public static int GetInt(string key, int defaultValue)
@@ -139,22 +138,22 @@ namespace UnityEngine {
 		}
 	}
 
-	public static class Time
-	{
+	public static class Time {
+
 		public static float timeScale = 1;
 		public static float fixedTime;
 	}
 
-	public static class Debug
-	{
+	public static class Debug {
+
 		public static void Log(object message)
 		{
 			Console.WriteLine(message);
 		}
 	}
 
-	public static class Application
-	{
+	public static class Application {
+
 		// Builds scene n anew; handed in by whoever plays Unity's part.
 		public static Action<int> sceneBuilder;
 
