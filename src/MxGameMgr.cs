@@ -12,7 +12,7 @@ public class MxGameMgr : MonoBehaviour {
 	public GameMode gameMode;
 	public bool Running;
 
-	public MxGameMgr()
+	void Awake()
 	{
 		Instance = this;
 	}

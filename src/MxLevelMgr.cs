@@ -6,7 +6,7 @@ public class MxLevelMgr : MonoBehaviour {
 
 	public int level;
 
-	public MxLevelMgr()
+	void Awake()
 	{
 		Instance = this;
 	}

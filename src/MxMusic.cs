@@ -11,7 +11,7 @@ public class MxMusic : MonoBehaviour {
 
 	private MusicType m_musicType = MusicType.MUSUC_NONE;
 
-	public MxMusic()
+	void Awake()
 	{
 		Instance = this;
 	}

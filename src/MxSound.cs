@@ -7,7 +7,7 @@ public class MxSound : MonoBehaviour {
 	public AudioClip buttonSound;
 	public AudioClip gameOverSound;
 
-	public MxSound()
+	void Awake()
 	{
 		Instance = this;
 	}

@@ -49,13 +49,12 @@ public class MxUIMgr : MonoBehaviour {
 	private bool enableMusic = true;
 
 	/// <summary>
-	/// Instance is set in the constructor rather than Awake, so it already refers to this object
-	/// before any Awake runs; Unity may also construct the component more than once, and the last
-	/// construction wins.
+	/// Instance is set in Awake rather than here: Unity may construct the component more than once
+	/// while serializing or loading, also for objects that never go live, and sends Awake only to
+	/// the live one.
 	/// </summary>
 	public MxUIMgr()
 	{
-		Instance = this;
 	}
 	
 	public bool EnableSound
@@ -77,6 +76,7 @@ public class MxUIMgr : MonoBehaviour {
 	}
 	void Awake()
 	{
+		Instance = this;
 		// GameObject.Find only sees active objects, so every button listed here must be active in
 		// the scene when Awake runs, or GetComponent is called on null and throws.
 		m_btnNew = (GameObject.Find("BtnNewGame")).GetComponent<MxButton>();

@@ -90,7 +90,14 @@ public class GameTests {
 	[Fact]
 	public void NewGameStartsEndlessAtLevelOne()
 	{
-		Run("BtnNewGame");
+		Run();
+		// Unity may construct the scripts again while loading, with no object in the scene.
+		new MxGameMgr();
+		new MxLevelMgr();
+		new MxUIMgr();
+		new MxSound();
+		new MxMusic();
+		Step("BtnNewGame");
 		Assert.Equal("GameUI", Program.Panels());
 		Assert.True(MxGameMgr.Instance.Running);
 		Assert.Equal(GameMode.ENDLESS, MxGameMgr.Instance.gameMode);
